@@ -1,0 +1,70 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+public partial class VerPujas : System.Web.UI.Page
+{
+    private Service1.Service1Client objWCF;
+    private Service1.TUsuario usuario;
+    private Service1.TTotalComentario objTTotalComentario;
+    private string strPaginaAnterior;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            // Obtiene el usuario guardado en la session
+            usuario = (Service1.TUsuario)Session["Usuario"];
+
+            // Obtiene el objeto WCF guardado en la session.
+            // Si no esta, crea un objeto nuevo.
+            objWCF = (Service1.Service1Client)Session["objWCF"];
+            strPaginaAnterior = (string)Session["strPaginaAnterior"];
+
+            if (objWCF == null)
+            {
+                objWCF = new Service1.Service1Client();
+            }
+
+            strPaginaAnterior = Request.UrlReferrer.ToString();
+        }
+        else
+        {
+            // Si es POSTBACK, se obtienen los datos guardados o parametros guardados en
+            // la session.
+            objWCF = (Service1.Service1Client)Session["objWCF"];
+            usuario = (Service1.TUsuario)Session["Usuario"];
+            strPaginaAnterior = (string)Session["strPaginaAnterior"];
+        }
+
+        if (usuario != null)
+        {
+            lblUsuario.Text = "Usuario Validado : " + usuario.NickName;
+            hblMisSubastas.NavigateUrl = "VerMisSubastas.aspx?IDUsuario=" + usuario.IDUsuario.ToString();
+        }
+        else
+        {
+            lblUsuario.Text = "";
+            hblMisSubastas.Text = "Validar";
+            hblMisSubastas.NavigateUrl = "ValidarUsuario.aspx";
+        }
+
+
+    }
+
+    //
+    // Guarda en las variables de Session información dejada en memoria.
+    //
+
+    protected void Page_UnLoad(object sender, EventArgs e)
+    {
+        Session["objWCF"] = objWCF;
+        Session["Usuario"] = usuario;
+        Session["strPaginaAnterior"] = strPaginaAnterior;
+    }
+    protected void btnAtras_Click(object sender, EventArgs e)
+    {
+        Response.Redirect(strPaginaAnterior);
+    }
+
+}
