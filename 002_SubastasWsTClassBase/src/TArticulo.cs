@@ -92,7 +92,7 @@ namespace SubastasWs.TClassBase
         public int Insertar()
         {
 
-            Imagen = "http://www.auctionsite.example/imagenes/";
+            Imagen = System.Configuration.ConfigurationManager.AppSettings["UrlImagenes"];
             InsertCMD = "INSERT INTO articulo (nombre,descripcion,imagen,idcategoria) VALUES (@nombre,@descripcion,@imagen,@idcategoria)";
             sqlInsertCMD.Parameters.Add("@nombre", SqlDbType.VarChar, 200).Value = Nombre;
             sqlInsertCMD.Parameters.Add("@descripcion", SqlDbType.VarChar, 500).Value = Descripcion;

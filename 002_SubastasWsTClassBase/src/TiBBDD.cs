@@ -2,11 +2,10 @@ using System;
 using System.Linq;
 
 using System.Data;
-using SubastasWs.TBaseBBDD;
 
 namespace SubastasWs.TClassBase
 {
-    public class TUsuario : TBaseBBDD.TBaseBBDD,TClassBase.TiBBDD
+    public class TUsuario : TBaseBBDD, TiBBDD
     {
 
         int intIDUsuario;

@@ -193,7 +193,7 @@ namespace SubastasWs.TClassBase
             rgSparam[0].Value = this.IDSubasta;
 	        rgSparam[1] = new SqlParameter("@IdComprador", SqlDbType.Int);
 	        rgSparam[1].Value = this.IDComprador;
-	        rgSparam[2] = new SqlParameter("@preciopuja", SqlDbType.Int);
+	        rgSparam[2] = new SqlParameter("@preciopuja", SqlDbType.Money);
 	        rgSparam[2].Value = this.PrecioPuja;
 
 	        rgSparam[3] = new SqlParameter("@intCode", SqlDbType.Int);

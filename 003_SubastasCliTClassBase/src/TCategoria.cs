@@ -1,4 +1,4 @@
-namespace SubastasCli.TClassBase
+namespace localhost
 {
     public class TCategoria
     {

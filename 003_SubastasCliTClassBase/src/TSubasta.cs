@@ -1,6 +1,6 @@
 using System;
 
-namespace SubastasCli.TClassBase
+namespace localhost
 {
     public class TSubasta
     {

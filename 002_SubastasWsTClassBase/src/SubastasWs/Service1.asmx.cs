@@ -22,16 +22,18 @@ namespace SubastasWs
     [System.ComponentModel.ToolboxItem(false)]
     [System.Web.Services.WebService(Namespace = "http://tempuri.org/")]
     [System.Web.Services.WebServiceBinding(ConformsTo = System.Web.Services.WsiProfiles.BasicProfile1_1)]
-    public class Service1 : System.Web.Services.WebService
+    public class Service1 : System.Web.Services.WebService, IService1
     {
         public SecuredWebServiceHeader SoapHeader;
 
         [WebMethod]
         public TUsuario RegistrarUsuario(TUsuario objUsuario)
         {
-            if (objUsuario.Insertar() > 0)
+            if (objUsuario.Insertar() > 0 && objUsuario.Validar(objUsuario.NickName, objUsuario.Password))
             {
                 objUsuario.Token = Guid.NewGuid().ToString();
+                SoapHeader = new SecuredWebServiceHeader();
+                SoapHeader.AuthenticatedToken = objUsuario.Token;
 
                 HttpRuntime.Cache.Add(objUsuario.Token, objUsuario.NickName, null, System.Web.Caching.Cache.NoAbsoluteExpiration,new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
 
@@ -61,6 +63,21 @@ namespace SubastasWs
             objUsuario.Token = Guid.NewGuid().ToString();
 
             HttpRuntime.Cache.Add(objUsuario.Token, SoapHeader.Username, null, System.Web.Caching.Cache.NoAbsoluteExpiration, new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
+
+            return objUsuario;
+        }
+
+        // ValidarUsuario del contrato WCF: la cabecera queda en la sesion para las llamadas siguientes.
+        public TUsuario ValidarUsuario(string strUsuario, string strPassword)
+        {
+            SoapHeader = new SecuredWebServiceHeader();
+            SoapHeader.Username = strUsuario;
+            SoapHeader.Password = strPassword;
+
+            TUsuario objUsuario = ValidarUsuario();
+
+            if (objUsuario != null)
+                SoapHeader.AuthenticatedToken = objUsuario.Token;
 
             return objUsuario;
         }
