@@ -58,7 +58,7 @@ public partial class CrearSubasta : System.Web.UI.Page
     // de la base de datos o el objeto WCF.
     //
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWCF"] = objWCF;
         Session["Usuario"] = usuario;
@@ -135,8 +135,8 @@ public partial class CrearSubasta : System.Web.UI.Page
                     return;
 	            }
 
-                // Rardo este valor en vez de usuario.IDUsuario, ya que desde la clase hija accedemos a servicios con otra IP.
-                objSubasta.IDVendedor = 1;
+                // El vendedor es el usuario validado.
+                objSubasta.IDVendedor = usuario.IDUsuario;
 
                 // Asumimos los valores de Moneda, Cantidad y Precio condicionesvenda as 1 que es el valor por defecto.
                 

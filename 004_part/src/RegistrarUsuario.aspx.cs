@@ -38,7 +38,7 @@ public partial class RegistrarUsuario : System.Web.UI.Page
         }
     }
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         // Guarda los datos en la Session.
         Session["objWCF"] = objWCF;

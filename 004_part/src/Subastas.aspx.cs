@@ -80,7 +80,7 @@ public partial class Subastas : System.Web.UI.Page
     // de la base de datos o el objeto WCF.
     //
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWCF"] = objWCF;
         Session["Usuario"] = usuario;

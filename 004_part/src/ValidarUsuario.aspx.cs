@@ -34,7 +34,7 @@ public partial class ValidarUsuario : System.Web.UI.Page
 			usuario = (Service1.TUsuario)Session["Usuario"];
 		}
 	}
-	protected void Page_UnLoad(object sender, EventArgs e)
+	protected void Page_Unload(object sender, EventArgs e)
 	{
 		Session["objWCF"] = objWCF;
 		Session["Usuario"] = usuario;

@@ -59,7 +59,7 @@ public partial class Votar : System.Web.UI.Page
     // Guarda en las variables de Session información dejada en memoria.
     //
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWCF"] = objWCF;
         Session["Usuario"] = usuario;

@@ -1,6 +1,6 @@
 /*
  * Lets a logged-in member put an item up for auction. Page_Load restores the service proxy and
- * user from session and sets the header link, and Page_UnLoad writes them back at the end of each
+ * user from session and sets the header link, and Page_Unload writes them back at the end of each
  * request, so every postback sees the same objects. The create button first saves the uploaded
  * JPEG under the session ID. It then checks name, description, category, end date and prices, and
  * sends the auction to the service with the user's credentials. On success it renames the image
@@ -45,7 +45,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
 
     /// <summary>
     /// Runs on every request. On the first load a missing proxy is created; on postbacks both
-    /// objects come only from session, so Page_UnLoad must have stored them on the previous
+    /// objects come only from session, so Page_Unload must have stored them on the previous
     /// request.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
@@ -93,7 +93,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         //Guardar el objeto del webservice y el usuario (si hay)
         //En la sesión.
@@ -171,8 +171,8 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                     this.Label1.Text = "La fecha final debe ser superior a la actual.";
                     return;
                 }
-                //El IDVendedor lo obvio a nivel servicio puesto que lo voy a extraer de la autenticación de usuario.
-                objTSubasta.IDVendedor = 1;
+                //El vendedor es el usuario validado.
+                objTSubasta.IDVendedor = usuario.IDUsuario;
                 double dblPrecio;
                 // Prices parse with the server's current culture and become 0 when the text is
                 // empty or invalid.

@@ -2,7 +2,7 @@
  * Registers a new member. The register handler copies every text box into a user object, sends it
  * to the service and, on success, moves to the auction list. The page also contains a login
  * handler that checks a nickname and password against the service. As on the other pages,
- * Page_Load restores the service proxy and user from session and Page_UnLoad stores them back, so
+ * Page_Load restores the service proxy and user from session and Page_Unload stores them back, so
  * the registered or logged-in user stays available to later pages.
  */
 using System;
@@ -72,7 +72,7 @@ public class RegistrarUsuario: System.Web.UI.Page, System.Web.SessionState.IRequ
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         //Guardar el objeto del webservice y el usuario (si hay)
         //En la sesión.
@@ -150,7 +150,8 @@ public class RegistrarUsuario: System.Web.UI.Page, System.Web.SessionState.IRequ
         if (usuario != null)
         {
             // The token goes into the proxy's header, and the proxy is stored in session by
-            // Page_UnLoad.
+            // Page_Unload.
+            objWS.SecuredWebServiceHeaderValue = new localhost.SecuredWebServiceHeader();
             objWS.SecuredWebServiceHeaderValue.AuthenticatedToken = usuario.Token;
             //Redireccionar para listar todas las subastas
             Response.Redirect("Subastas.aspx");

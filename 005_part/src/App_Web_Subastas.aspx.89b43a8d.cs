@@ -1,7 +1,7 @@
 /*
  * Lists auctions, with a category list, a name search box and a grid fed by data sources declared
  * on the page. Page_Load restores the service proxy and user from session and, on postbacks, a
- * saved DataTable as the grid's source; Page_UnLoad writes all three back. Only a logged-in user
+ * saved DataTable as the grid's source; Page_Unload writes all three back. Only a logged-in user
  * sees the button that leads to the auction creation page.
  */
 using System;
@@ -88,7 +88,7 @@ public class Subastas: System.Web.UI.Page, System.Web.SessionState.IRequiresSess
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         //Guardar el objeto del webservice y el usuario (si hay)
         //En la sesión.

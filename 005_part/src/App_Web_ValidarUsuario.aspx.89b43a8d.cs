@@ -2,7 +2,7 @@
  * Logs a member in. The login handler sends the typed nickname and password in the service header
  * and, on success, stores the returned token in that header and goes to the auction list.
  * Page_Load restores the proxy and user from session, creating the proxy on first use, and
- * Page_UnLoad stores them back, which is how the logged-in user reaches the other pages.
+ * Page_Unload stores them back, which is how the logged-in user reaches the other pages.
  */
 using System;
 using System.Web;
@@ -65,7 +65,7 @@ public class ValidarUsuario: System.Web.UI.Page, System.Web.SessionState.IRequir
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         //Guardar el objeto del webservice y el usuario (si hay)
         //En la sesión.

@@ -2,7 +2,7 @@
  * Shows the positive, neutral and negative feedback totals for the user whose number arrives in
  * the IDUsuario query string, plus a Back button that returns to the page the visitor came from.
  * On the first load it restores the service proxy from session, fetches the totals, fills the
- * labels and remembers the referring page. Page_UnLoad keeps the proxy, the user and that return
+ * labels and remembers the referring page. Page_Unload keeps the proxy, the user and that return
  * address in session for later postbacks.
  */
 using System;
@@ -108,7 +108,7 @@ public class VerComentarios: System.Web.UI.Page, System.Web.SessionState.IRequir
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWS"] = objWS;
         Session["Usuario"] = usuario;

@@ -2,7 +2,7 @@
  * Lets a member rate the other party of an auction. The auction to rate is read from session, and
  * the vote button sends the selected rating through the service as a comment for the seller or the
  * buyer. Page_Load restores the proxy, user, auction and return address from session and records
- * the referring page on the first load. Page_UnLoad stores all four back so that postbacks and the
+ * the referring page on the first load. Page_Unload stores all four back so that postbacks and the
  * Cancel button can use them.
  */
 using System;
@@ -87,7 +87,7 @@ public class Votar: System.Web.UI.Page, System.Web.SessionState.IRequiresSession
     /// Esta rutina se ejecuta siempre antes de salir al cliente
     /// Guarda los ojetos en la sesión.
     /// </summary>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWS"] = objWS;
         Session["Usuario"] = usuario;

@@ -127,7 +127,7 @@ public partial class DetalleSubasta : System.Web.UI.Page
 
     }
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWS"] = objWS;
         Session["Usuario"] = usuario;

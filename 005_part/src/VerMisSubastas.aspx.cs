@@ -59,7 +59,7 @@ public partial class VerMisSubastas : System.Web.UI.Page
         hblMisSubastas.NavigateUrl = "ValidarUsuario.aspx";
     }
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         Session["objWS"] = objWS;
         Session["Usuario"] = usuario;
