@@ -35,7 +35,7 @@ parar() {
 
 arrancar() {
     parar
-    mkdir -p "$RUN/imagenes"; chmod 777 "$RUN" "$RUN/imagenes"
+    rm -rf "$RUN/imagenes"; mkdir -p "$RUN/imagenes"; chmod 777 "$RUN" "$RUN/imagenes"
     # Base de datos: un cluster de PostgreSQL propio en 127.0.0.1, nuevo en cada arranque.
     PGBIN=$(ls -d /usr/lib/postgresql/*/bin | tail -1)
     rm -rf "$RUN/pg"; mkdir -p "$RUN/pg"; [ "$(id -u)" = 0 ] && chown postgres "$RUN/pg"

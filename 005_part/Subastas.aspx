@@ -14,7 +14,9 @@
     </asp:ObjectDataSource>
     <asp:GridView ID="grdSubastas" runat="server" DataSourceID="odsGridSubastas" AutoGenerateColumns="false" EmptyDataText="No hay subastas activas.">
         <Columns>
-            <asp:HyperLinkField HeaderText="Artículo" DataTextField="nombre" DataNavigateUrlFields="idsubasta" DataNavigateUrlFormatString="DetalleSubasta.aspx?SubastaId={0}" />
+            <asp:TemplateField HeaderText="Artículo"><ItemTemplate>
+                <asp:HyperLink runat="server" Text='<%# Eval("nombre") %>' NavigateUrl='<%# Eval("idsubasta", "DetalleSubasta.aspx?SubastaId={0}") %>' />
+            </ItemTemplate></asp:TemplateField>
             <asp:BoundField HeaderText="Precio actual" DataField="precioactual" DataFormatString="{0:0.00}" />
             <asp:BoundField HeaderText="Comprar ahora" DataField="preciocompraahora" DataFormatString="{0:0.00}" />
             <asp:BoundField HeaderText="Fecha final" DataField="fechafin" DataFormatString="{0:d}" />

@@ -10,7 +10,9 @@
     </asp:ObjectDataSource>
     <asp:GridView ID="grdMisSubastas" runat="server" DataSourceID="odsMisSubastas" AutoGenerateColumns="false" EmptyDataText="No hay subastas finalizadas.">
         <Columns>
-            <asp:HyperLinkField HeaderText="Artículo" DataTextField="nombre" DataNavigateUrlFields="idsubasta" DataNavigateUrlFormatString="DetalleSubasta.aspx?SubastaId={0}" />
+            <asp:TemplateField HeaderText="Artículo"><ItemTemplate>
+                <asp:HyperLink runat="server" Text='<%# Eval("nombre") %>' NavigateUrl='<%# Eval("idsubasta", "DetalleSubasta.aspx?SubastaId={0}") %>' />
+            </ItemTemplate></asp:TemplateField>
             <asp:BoundField HeaderText="Precio" DataField="precioactual" DataFormatString="{0:0.00}" />
             <asp:BoundField HeaderText="Fecha final" DataField="fechafin" DataFormatString="{0:d}" />
         </Columns>

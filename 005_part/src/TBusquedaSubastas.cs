@@ -13,13 +13,12 @@ public class TBusquedaSubastas
     // buscado, como BuscarSubastasPorNombre.
     public DataTable Buscar(int intIDCategoria, string strNombre)
     {
-        DataTable dttTodas = Tabla(objWS.BuscarSubastasPorCategorias(intIDCategoria));
-        DataTable dttSubastas = dttTodas.Clone();
+        DataTable dttSubastas = Tabla(objWS.BuscarSubastasPorCategorias(intIDCategoria));
 
-        foreach (DataRow r in dttTodas.Rows)
+        foreach (DataRow r in dttSubastas.Select())
         {
-            if (r["nombre"].ToString().StartsWith(strNombre ?? "", StringComparison.CurrentCultureIgnoreCase))
-                dttSubastas.ImportRow(r);
+            if (!r["nombre"].ToString().StartsWith(strNombre ?? "", StringComparison.CurrentCultureIgnoreCase))
+                dttSubastas.Rows.Remove(r);
         }
         return dttSubastas;
     }
