@@ -5,7 +5,7 @@
 #   ./subastas.sh stop    para lo arrancado
 set -e
 RAIZ="$(cd "$(dirname "$0")" && pwd)"
-RUN="${SUBASTAS_RUN:-/tmp/subastas}"          # datos y registros de la ejecucion
+RUN=/tmp/subastas          # datos, imagenes (PathImagenes de los Web.config) y registros
 PG_PUERTO=55432; TDS_PUERTO=14330; WCF_PUERTO=8090
 declare -A WEB=([backend]=8081 [sitioA]=8082 [sitioB]=8083)
 declare -A DIR=([backend]=002_SubastasWsTClassBase [sitioA]=005_part [sitioB]=004_part)
@@ -83,6 +83,6 @@ case "$1" in
     start) compilar; arrancar ;;
     stop) parar ;;
     test) compilar; dotnet build -nologo -v q "$RAIZ/tests/Subastas.Tests.csproj"; arrancar
-          "$RAIZ/tests/ejecutar.sh" ;;
+          set +e; "$RAIZ/tests/ejecutar.sh"; RC=$?; parar; exit $RC ;;
     *) echo "uso: $0 build|start|stop|test"; exit 2 ;;
 esac
