@@ -71,7 +71,6 @@ arrancar() {
     nohup mono "$RAIZ/002_SubastasWsTClassBase/Host/bin/SubastasHost.exe" >"$RUN/wcf.log" 2>&1 &
     echo $! > "$RUN/wcf.pid"; esperar $WCF_PUERTO "El servidor WCF"
     for w in backend sitioA sitioB; do esperar $((${WEB[$w]} + 1000)) "$w"; done
-    curl -s -o /dev/null "http://127.0.0.1:8081/Service1.asmx?wsdl" || true
     echo "Back end (ASMX): http://127.0.0.1:8081/Service1.asmx"
     echo "Back end (WCF):  net.tcp://127.0.0.1:$WCF_PUERTO/Service1"
     echo "Sitio A:         http://127.0.0.1:8082/Subastas.aspx"

@@ -183,7 +183,8 @@ namespace Subastas.Tests
 
             foreach (TClienteWeb u in new[] { c, v })
             {
-                u.Get(Regex.Match(u.Html.Contains("hblMisSubastas") ? u.Html : u.Get("Subastas.aspx"), "href=\"(VerMisSubastas.aspx\\?IDUsuario=\\d+)\"").Groups[1].Value);
+                u.Get("Subastas.aspx");
+                u.Get(Regex.Match(u.Html, "href=\"(VerMisSubastas.aspx\\?IDUsuario=\\d+)\"").Groups[1].Value);
                 Assert.Contains(">" + strNombre + "</a>", u.Html);
             }
 

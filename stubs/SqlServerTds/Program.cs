@@ -50,9 +50,7 @@ namespace SqlServerTds
                    TOK_DONEINPROC = 0xFF, TOK_RETURNVALUE = 0xAC, TOK_RETURNSTATUS = 0x79,
                    TOK_ERROR = 0xAA, TOK_LOGINACK = 0xAD, TOK_ENVCHANGE = 0xE3;
         const ushort DONE_MORE = 0x01, DONE_ERROR = 0x02, DONE_COUNT = 0x10, DONE_ATTN = 0x20;
-        // INT8 solo marca aqui un INTN de 8 bytes (bigint); los int van como INTN de 4.
-        const byte INTN = 0x26, INT8 = 0x7F, BITN = 0x68, FLTN = 0x6D, MONEYN = 0x6E, DATETIMN = 0x6F,
-                   NVARCHAR = 0xE7;
+        const byte INTN = 0x26, MONEYN = 0x6E, DATETIMN = 0x6F, NVARCHAR = 0xE7, BIGVARCHAR = 0xA7;
         const int TAM_PAQUETE = 4096;
         // SQL_Latin1_General_CP1_CI_AS: LCID 0x0409 con sus banderas y sort id 52 (pagina 1252).
         static readonly byte[] COLACION = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
@@ -399,24 +397,21 @@ namespace SqlServerTds
             return w.ToArray();
         }
 
+        // Los tipos de las columnas de la base: int, numeric, timestamp y texto.
         private static byte TipoTds(Type objTipo)
         {
             if (objTipo == typeof(int) || objTipo == typeof(short)) return INTN;
-            if (objTipo == typeof(long)) return INT8;
             if (objTipo == typeof(decimal)) return MONEYN;
-            if (objTipo == typeof(double) || objTipo == typeof(float)) return FLTN;
-            if (objTipo == typeof(bool)) return BITN;
             if (objTipo == typeof(DateTime)) return DATETIMN;
             return NVARCHAR;
         }
 
         private static void EscribirTipo(TEscritor w, byte bytTipo)
         {
-            w.Byte(bytTipo == INT8 ? INTN : bytTipo);
+            w.Byte(bytTipo);
             switch (bytTipo)
             {
                 case INTN: w.Byte(4); break;
-                case BITN: w.Byte(1); break;
                 case NVARCHAR: w.UInt16(8000); w.Bytes(COLACION); break;
                 default: w.Byte(8); break;
             }
@@ -438,21 +433,6 @@ namespace SqlServerTds
                     if (blnNulo) { w.Byte(0); break; }
                     w.Byte(4);
                     w.Int32(Convert.ToInt32(objValor));
-                    break;
-                case INT8:
-                    if (blnNulo) { w.Byte(0); break; }
-                    w.Byte(8);
-                    w.Int64(Convert.ToInt64(objValor));
-                    break;
-                case BITN:
-                    if (blnNulo) { w.Byte(0); break; }
-                    w.Byte(1);
-                    w.Byte((byte)((bool)objValor ? 1 : 0));
-                    break;
-                case FLTN:
-                    if (blnNulo) { w.Byte(0); break; }
-                    w.Byte(8);
-                    w.Bytes(BitConverter.GetBytes(Convert.ToDouble(objValor)));
                     break;
                 case MONEYN:
                     if (blnNulo) { w.Byte(0); break; }
@@ -494,7 +474,6 @@ namespace SqlServerTds
             public byte Byte() { return rgb[Posicion++]; }
             public ushort UInt16() { ushort n = BitConverter.ToUInt16(rgb, Posicion); Posicion += 2; return n; }
             public int Int32() { int n = BitConverter.ToInt32(rgb, Posicion); Posicion += 4; return n; }
-            public long Int64() { long n = BitConverter.ToInt64(rgb, Posicion); Posicion += 8; return n; }
             public byte[] Bytes(int n) { byte[] r = new byte[n]; Array.Copy(rgb, Posicion, r, 0, n); Posicion += n; return r; }
             public string TextoUnicode(int intBytes) { return Encoding.Unicode.GetString(Bytes(intBytes)); }
 
@@ -505,6 +484,8 @@ namespace SqlServerTds
                 if (intTotal >= 4 && intTotal <= rgb.Length) Posicion = intTotal;
             }
 
+            // Los parametros que envian las clases: Int, Money, DateTime y VarChar (los de
+            // sp_executesql, NVarChar).
             public TParametro Parametro()
             {
                 TParametro p = new TParametro();
@@ -513,121 +494,44 @@ namespace SqlServerTds
                 byte bytTipo = Byte();
                 switch (bytTipo)
                 {
-                    case 0x26: // INTN
-                        {
-                            Byte();
-                            int n = Byte();
-                            p.TipoPg = NpgsqlDbType.Integer;
-                            if (n == 1) p.Valor = (int)Byte();
-                            else if (n == 2) p.Valor = (int)(short)UInt16();
-                            else if (n == 4) p.Valor = Int32();
-                            else if (n == 8) { p.Valor = Int64(); p.TipoPg = NpgsqlDbType.Bigint; }
-                            break;
-                        }
-                    case 0x68: // BITN
+                    case INTN:
                         Byte();
-                        p.TipoPg = NpgsqlDbType.Boolean;
-                        if (Byte() == 1) p.Valor = Byte() != 0;
+                        p.TipoPg = NpgsqlDbType.Integer;
+                        if (Byte() == 4) p.Valor = Int32();
                         break;
-                    case 0x6D: // FLTN
+                    case MONEYN:
+                        Byte();
+                        p.TipoPg = NpgsqlDbType.Numeric;
+                        if (Byte() == 8)
                         {
-                            Byte();
-                            int n = Byte();
-                            p.TipoPg = NpgsqlDbType.Double;
-                            if (n == 4) p.Valor = (double)BitConverter.ToSingle(Bytes(4), 0);
-                            else if (n == 8) p.Valor = BitConverter.ToDouble(Bytes(8), 0);
-                            break;
+                            long lngAlto = Int32();
+                            long lngBajo = (uint)Int32();
+                            p.Valor = ((lngAlto << 32) | lngBajo) / 10000m;
                         }
-                    case 0x6E: // MONEYN
+                        break;
+                    case DATETIMN:
+                        Byte();
+                        p.TipoPg = NpgsqlDbType.Timestamp;
+                        if (Byte() == 8)
                         {
-                            Byte();
-                            int n = Byte();
-                            p.TipoPg = NpgsqlDbType.Numeric;
-                            if (n == 4) p.Valor = Int32() / 10000m;
-                            else if (n == 8)
-                            {
-                                long lngAlto = Int32();
-                                long lngBajo = (uint)Int32();
-                                p.Valor = ((lngAlto << 32) | lngBajo) / 10000m;
-                            }
-                            break;
+                            int intDias = Int32();
+                            p.Valor = FECHA_BASE.AddDays(intDias).AddMilliseconds(Math.Round((uint)Int32() / 0.3));
                         }
-                    case 0x6F: // DATETIMN
+                        break;
+                    case NVARCHAR:
+                    case BIGVARCHAR:
                         {
-                            Byte();
-                            int n = Byte();
-                            p.TipoPg = NpgsqlDbType.Timestamp;
-                            if (n == 4)
-                            {
-                                int intDias = UInt16();
-                                p.Valor = FECHA_BASE.AddDays(intDias).AddMinutes(UInt16());
-                            }
-                            else if (n == 8)
-                            {
-                                int intDias = Int32();
-                                p.Valor = FECHA_BASE.AddDays(intDias).AddMilliseconds(Math.Round((uint)Int32() / 0.3));
-                            }
-                            break;
-                        }
-                    case 0x6A: // DECIMALN
-                    case 0x6C: // NUMERICN
-                        {
-                            Byte();
-                            Byte();
-                            byte bytEscala = Byte();
-                            int n = Byte();
-                            p.TipoPg = NpgsqlDbType.Numeric;
-                            if (n > 0)
-                            {
-                                bool blnPositivo = Byte() == 1;
-                                byte[] rgbEntero = Bytes(n - 1);
-                                decimal dec = 0;
-                                for (int i = rgbEntero.Length - 1; i >= 0; i--) dec = dec * 256 + rgbEntero[i];
-                                for (int i = 0; i < bytEscala; i++) dec /= 10;
-                                p.Valor = blnPositivo ? dec : -dec;
-                            }
-                            break;
-                        }
-                    case 0xE7: // NVARCHAR
-                    case 0xEF: // NCHAR
-                    case 0xA7: // BIGVARCHAR
-                    case 0xAF: // BIGCHAR
-                        {
-                            ushort intMaximo = UInt16();
+                            UInt16();
                             Bytes(5);
-                            byte[] rgbTexto = intMaximo == 0xFFFF ? Plp() : Corto();
-                            if (rgbTexto != null)
-                                p.Valor = (bytTipo == 0xE7 || bytTipo == 0xEF) ? Encoding.Unicode.GetString(rgbTexto) : LATIN1.GetString(rgbTexto);
-                            break;
-                        }
-                    case 0xA5: // BIGVARBINARY
-                    case 0xAD: // BIGBINARY
-                        {
-                            ushort intMaximo = UInt16();
-                            p.TipoPg = NpgsqlDbType.Bytea;
-                            p.Valor = intMaximo == 0xFFFF ? Plp() : Corto();
+                            ushort intLongitud = UInt16();
+                            if (intLongitud != 0xFFFF)
+                                p.Valor = bytTipo == NVARCHAR ? Encoding.Unicode.GetString(Bytes(intLongitud)) : LATIN1.GetString(Bytes(intLongitud));
                             break;
                         }
                     default:
                         throw new NotSupportedException("Tipo TDS de parametro no soportado: 0x" + bytTipo.ToString("X2"));
                 }
                 return p;
-            }
-
-            private byte[] Corto()
-            {
-                ushort n = UInt16();
-                return n == 0xFFFF ? null : Bytes(n);
-            }
-
-            private byte[] Plp()
-            {
-                long lngTotal = Int64();
-                if (lngTotal == -1) return null;
-                MemoryStream objDatos = new MemoryStream();
-                int n;
-                while ((n = Int32()) != 0) objDatos.Write(Bytes(n), 0, n);
-                return objDatos.ToArray();
             }
         }
 
