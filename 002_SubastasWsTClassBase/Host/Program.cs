@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
 using System.Threading;
 
@@ -26,6 +27,7 @@ namespace SubastasWs
                 foreach (var objEndpoint in objHost.Description.Endpoints)
                     Console.WriteLine("WCF: " + objEndpoint.Address);
                 RepetirAvisosDeConexion(objHost);
+                SincronizarContextosDeSesion(objHost);
                 Thread.Sleep(Timeout.Infinite);
             }
         }
@@ -39,7 +41,7 @@ namespace SubastasWs
         // Tras sacar una conexion de la cola, el listener recorre sus canales aceptados
         // (accepted_channels) y lee el extremo remoto de cada uno: un canal que se esta cerrando
         // lanza una excepcion y la conexion recien sacada se pierde sin atender ni cerrar. Con
-        // sesiones net.tcp ese recorrido no sirve de nada, asi que los canales no se guardan.
+        // sesiones net.tcp ese recorrido no sirve de nada: la coleccion TCanalesAceptados no los guarda.
         //
         private static void RepetirAvisosDeConexion(ServiceHost objHost)
         {
@@ -54,7 +56,7 @@ namespace SubastasWs
                 FieldInfo fldCanales = objListener.GetType().GetField("accepted_channels", BindingFlags.NonPublic | BindingFlags.Instance);
                 if (fldCola == null || fldAvisos == null || fldCanales == null)
                     continue;
-                fldCanales.SetValue(objListener, Activator.CreateInstance(typeof(TCanalesSinGuardar<>).MakeGenericType(fldCanales.FieldType.GetGenericArguments())));
+                fldCanales.SetValue(objListener, Activator.CreateInstance(typeof(TCanalesAceptados<>).MakeGenericType(fldCanales.FieldType.GetGenericArguments())));
 
                 ICollection lstCola = (ICollection)fldCola.GetValue(objListener);
                 ICollection lstAvisos = (ICollection)fldAvisos.GetValue(objListener);
@@ -78,10 +80,75 @@ namespace SubastasWs
             }
         }
 
-        private class TCanalesSinGuardar<TCanal> : SynchronizedCollection<TCanal>
+        //
+        // Coleccion accepted_channels del listener. No guarda los canales (ver arriba). Ademas, todos
+        // los canales de un listener comparten un BinaryMessageEncoder, y cada uno le pone su
+        // diccionario de sesion (CurrentWriterSession) al escribir, sin bloqueo: dos respuestas a la
+        // vez mezclan los diccionarios y el cliente no puede leer la suya. Cada canal nuevo pasa por
+        // aqui antes de abrirse y recibe su propia copia del codificador.
+        //
+        private class TCanalesAceptados<TCanal> : SynchronizedCollection<TCanal>
         {
             protected override void InsertItem(int intIndice, TCanal objCanal)
             {
+                FieldInfo fldInfo = objCanal.GetType().GetField("info", BindingFlags.NonPublic | BindingFlags.Instance);
+                object objInfo = Copiar(fldInfo.GetValue(objCanal));
+                PropertyInfo prpCodificador = objInfo.GetType().GetProperty("MessageEncoder");
+                prpCodificador.SetValue(objInfo, Copiar(prpCodificador.GetValue(objInfo)));
+                fldInfo.SetValue(objCanal, objInfo);
+            }
+
+            private static object Copiar(object objOriginal)
+            {
+                return typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(objOriginal, null);
+            }
+        }
+
+        //
+        // El proveedor de contextos por sesion de Mono 6.8 guarda el de cada sesion nueva en un
+        // Dictionary sin bloqueo: dos sesiones que empiezan a la vez (dos visitantes del sitio B)
+        // lo corrompen y la llamada de una de ellas se queda sin respuesta. Sus llamadas pasan a
+        // hacerse de una en una.
+        //
+        private static void SincronizarContextosDeSesion(ServiceHost objHost)
+        {
+            foreach (ChannelDispatcher objDispatcher in objHost.ChannelDispatchers)
+                foreach (EndpointDispatcher objEndpoint in objDispatcher.Endpoints)
+                    if (objEndpoint.DispatchRuntime.InstanceContextProvider != null)
+                        objEndpoint.DispatchRuntime.InstanceContextProvider = new TContextosSincronizados(objEndpoint.DispatchRuntime.InstanceContextProvider);
+        }
+
+        private class TContextosSincronizados : IInstanceContextProvider
+        {
+            private IInstanceContextProvider objProveedor;
+
+            public TContextosSincronizados(IInstanceContextProvider objProveedor)
+            {
+                this.objProveedor = objProveedor;
+            }
+
+            public InstanceContext GetExistingInstanceContext(Message objMensaje, IContextChannel objCanal)
+            {
+                lock (objProveedor)
+                    return objProveedor.GetExistingInstanceContext(objMensaje, objCanal);
+            }
+
+            public void InitializeInstanceContext(InstanceContext objContexto, Message objMensaje, IContextChannel objCanal)
+            {
+                lock (objProveedor)
+                    objProveedor.InitializeInstanceContext(objContexto, objMensaje, objCanal);
+            }
+
+            public bool IsIdle(InstanceContext objContexto)
+            {
+                lock (objProveedor)
+                    return objProveedor.IsIdle(objContexto);
+            }
+
+            public void NotifyIdle(InstanceContextIdleCallback objAviso, InstanceContext objContexto)
+            {
+                lock (objProveedor)
+                    objProveedor.NotifyIdle(objAviso, objContexto);
             }
         }
     }

@@ -8,6 +8,8 @@ namespace SubastasWs.TClassBase
 {
     public class TDB
     {
+        // Una conexion por hilo: un SqlConnection no admite varios hilos a la vez.
+        [ThreadStatic]
         internal static SqlConnection sqlConexion;
 
         public string strERROR;
@@ -36,6 +38,8 @@ namespace SubastasWs.TClassBase
 
         public static SqlConnection Conexion()
         {
+            if (sqlConexion == null)
+                sqlConexion = CadenadeConexion();
             return sqlConexion;
         }
 
@@ -44,7 +48,7 @@ namespace SubastasWs.TClassBase
 
             try
             {
-                sqlConexion.Open();
+                Conexion().Open();
                 return true;
             }
             catch (Exception e)
@@ -54,7 +58,7 @@ namespace SubastasWs.TClassBase
             }
             finally
             {
-                sqlConexion.Close();
+                Conexion().Close();
             }
         }
 
