@@ -120,34 +120,6 @@ namespace SubastasWs
                         objEndpoint.DispatchRuntime.InstanceContextProvider = new TContextosSincronizados(objEndpoint.DispatchRuntime.InstanceContextProvider);
         }
 
-        //
-        // El formateador de cada operacion guarda los serializadores de sus partes en un Dictionary
-        // que llena la primera vez que las usa, sin bloqueo: dos sesiones que usan a la vez una
-        // operacion por primera vez lo corrompen y una respuesta no llega a enviarse. Se llena aqui,
-        // antes de atender a nadie, y despues solo se lee.
-        //
-        private static void PrepararSerializadores(ServiceHost objHost)
-        {
-            BindingFlags bflInterno = BindingFlags.NonPublic | BindingFlags.Instance;
-            foreach (ChannelDispatcher objDispatcher in objHost.ChannelDispatchers)
-                foreach (EndpointDispatcher objEndpoint in objDispatcher.Endpoints)
-                    foreach (DispatchOperation objOperacion in objEndpoint.DispatchRuntime.Operations)
-                    {
-                        FieldInfo fldFormateador = objOperacion.Formatter == null ? null : objOperacion.Formatter.GetType().GetField("impl", bflInterno);
-                        object objFormateador = fldFormateador == null ? null : fldFormateador.GetValue(objOperacion.Formatter);
-                        MethodInfo metSerializador = objFormateador == null ? null : objFormateador.GetType().GetMethod("GetSerializer", bflInterno);
-                        if (metSerializador == null)
-                            continue;
-                        foreach (MessageDescription objMensaje in (MessageDescriptionCollection)objFormateador.GetType().BaseType.GetField("messages", bflInterno).GetValue(objFormateador))
-                        {
-                            foreach (MessagePartDescription objParte in objMensaje.Body.Parts)
-                                metSerializador.Invoke(objFormateador, new object[] { objParte });
-                            if (objMensaje.Body.ReturnValue != null)
-                                metSerializador.Invoke(objFormateador, new object[] { objMensaje.Body.ReturnValue });
-                        }
-                    }
-        }
-
         private class TContextosSincronizados : IInstanceContextProvider
         {
             private IInstanceContextProvider objProveedor;
@@ -180,6 +152,34 @@ namespace SubastasWs
                 lock (objProveedor)
                     objProveedor.NotifyIdle(objAviso, objContexto);
             }
+        }
+
+        //
+        // El formateador de cada operacion guarda los serializadores de sus partes en un Dictionary
+        // que llena la primera vez que las usa, sin bloqueo: dos sesiones que usan a la vez una
+        // operacion por primera vez lo corrompen y una respuesta no llega a enviarse. Se llena aqui,
+        // antes de atender a nadie, y despues solo se lee.
+        //
+        private static void PrepararSerializadores(ServiceHost objHost)
+        {
+            BindingFlags bflInterno = BindingFlags.NonPublic | BindingFlags.Instance;
+            foreach (ChannelDispatcher objDispatcher in objHost.ChannelDispatchers)
+                foreach (EndpointDispatcher objEndpoint in objDispatcher.Endpoints)
+                    foreach (DispatchOperation objOperacion in objEndpoint.DispatchRuntime.Operations)
+                    {
+                        FieldInfo fldFormateador = objOperacion.Formatter == null ? null : objOperacion.Formatter.GetType().GetField("impl", bflInterno);
+                        object objFormateador = fldFormateador == null ? null : fldFormateador.GetValue(objOperacion.Formatter);
+                        MethodInfo metSerializador = objFormateador == null ? null : objFormateador.GetType().GetMethod("GetSerializer", bflInterno);
+                        if (metSerializador == null)
+                            continue;
+                        foreach (MessageDescription objMensaje in (MessageDescriptionCollection)objFormateador.GetType().BaseType.GetField("messages", bflInterno).GetValue(objFormateador))
+                        {
+                            foreach (MessagePartDescription objParte in objMensaje.Body.Parts)
+                                metSerializador.Invoke(objFormateador, new object[] { objParte });
+                            if (objMensaje.Body.ReturnValue != null)
+                                metSerializador.Invoke(objFormateador, new object[] { objMensaje.Body.ReturnValue });
+                        }
+                    }
         }
     }
 }
