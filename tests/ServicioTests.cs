@@ -19,6 +19,7 @@ namespace Subastas.Tests
 
             Assert.True(objUsuario.IDUsuario > 0);
             Assert.False(string.IsNullOrEmpty(objUsuario.Token));
+            Assert.DoesNotContain("clave", TDatos.ClaveGuardada(objUsuario.NickName));
             objWS.SecuredWebServiceHeaderValue = new localhost.SecuredWebServiceHeader { Username = objUsuario.NickName, Password = "clave" };
             Assert.Equal(objUsuario.IDUsuario, objWS.ValidarUsuario().IDUsuario);
         }
@@ -163,6 +164,28 @@ namespace Subastas.Tests
             Assert.Equal(-1, objAnonimo.ComprarAhora(new localhost.TSubasta { IDSubasta = intIDSubasta, IDComprador = objVendedor.IDUsuario }));
             Assert.Equal(-1, objAnonimo.CrearComentario(new localhost.TComentario { IDSubasta = intIDSubasta, IDComentarioVendedor = 1 }));
             Assert.Equal(10, objWS.VerDetalleSubasta(intIDSubasta).PrecioActual);
+        }
+
+        [Fact]
+        public void Con_su_token_un_usuario_no_actua_en_nombre_de_otro()
+        {
+            localhost.TUsuario objVendedor = TDatos.Registrar(objWS);
+            int intIDSubasta = TDatos.CrearSubasta(objWS, objVendedor.IDUsuario, TDatos.Unico("Cuadro "), 10, 40);
+            localhost.Service1 objComprador = TDatos.Servicio();
+            localhost.TUsuario objUsuario = TDatos.Registrar(objComprador);
+            localhost.Service1 objOtro = TDatos.Servicio();
+            TDatos.Registrar(objOtro);
+
+            Assert.Equal(-1, objOtro.CrearSubasta(new localhost.TSubasta { Articulo = new localhost.TArticulo { Nombre = "x", IDCategoria = 1 }, IDVendedor = objVendedor.IDUsuario, FechaFin = DateTime.Now.AddDays(1) }));
+            Assert.Equal(-1, objOtro.PujarSubasta(new localhost.TPuja { IDSubasta = intIDSubasta, IDComprador = objUsuario.IDUsuario, PrecioPuja = 30 }));
+            Assert.Equal(-1, objOtro.ComprarAhora(new localhost.TSubasta { IDSubasta = intIDSubasta, IDComprador = objUsuario.IDUsuario }));
+            Assert.Equal(10, objWS.VerDetalleSubasta(intIDSubasta).PrecioActual);
+
+            // Ya comprada, solo su comprador valora al vendedor y solo el vendedor al comprador.
+            Assert.True(objComprador.ComprarAhora(new localhost.TSubasta { IDSubasta = intIDSubasta, IDComprador = objUsuario.IDUsuario }) > 0);
+            Assert.Equal(-1, objOtro.CrearComentario(new localhost.TComentario { IDSubasta = intIDSubasta, IDComentarioVendedor = 3 }));
+            Assert.Equal(-1, objComprador.CrearComentario(new localhost.TComentario { IDSubasta = intIDSubasta, IDComentarioComprador = 1 }));
+            Assert.Equal(0, objWS.ConsultarComentarios(objVendedor.IDUsuario).TotalNegativo);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Subastas.Tests
 {
@@ -43,6 +44,18 @@ namespace Subastas.Tests
             objSubasta.PrecioComprarAhora = dblComprarAhora;
             if (objWS.CrearSubasta(objSubasta) <= 0) throw new InvalidOperationException("CrearSubasta");
             return (int)Filas(objWS.BuscarSubastasPorNombre(strNombre))[0]["idsubasta"];
+        }
+
+        // La clave de un usuario tal como queda en la base (por el sustituto de SQL Server).
+        public static string ClaveGuardada(string strNickName)
+        {
+            using (SqlConnection objConexion = new SqlConnection("Data Source=127.0.0.1,14330;Initial Catalog=subastas;User ID=subastas;Password=subastas;Encrypt=false"))
+            using (SqlCommand objComando = new SqlCommand("select password from usuario where nickname=@nickname", objConexion))
+            {
+                objComando.Parameters.Add("@nickname", SqlDbType.VarChar, 100).Value = strNickName;
+                objConexion.Open();
+                return (string)objComando.ExecuteScalar();
+            }
         }
 
         public static DataRowCollection Filas(DataSet dts)

@@ -113,8 +113,9 @@ namespace SubastasWs.TClassBase
 
         public void UpdatearImagen()
         {
+            Imagen = Imagen + DimeNombreImagen();
             UpdateCMD = "UPDATE articulo SET imagen=@imagen  WHERE idarticulo=@idarticulo";
-            sqlUpdateCMD.Parameters.Add("@imagen", SqlDbType.VarChar, 200).Value = Imagen + DimeNombreImagen();
+            sqlUpdateCMD.Parameters.Add("@imagen", SqlDbType.VarChar, 200).Value = Imagen;
             sqlUpdateCMD.Parameters.Add("@idarticulo", SqlDbType.Int).Value = IDArticulo;
             ActualizaCampos();
         }

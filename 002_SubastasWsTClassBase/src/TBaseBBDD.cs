@@ -12,7 +12,7 @@ namespace SubastasWs.TClassBase
         protected SqlCommand sqlInsertCMD = null;
         protected SqlCommand sqlUpdateCMD = null;
         protected SqlCommand sqlDeleteCMD = null;
-        SqlCommand sqlSelectCMD = null;
+        protected SqlCommand sqlSelectCMD = null;
         SqlCommand sqlProcedureCMD = null;
         public string ERROR;
         #region PROPIEDADES
@@ -152,7 +152,6 @@ namespace SubastasWs.TClassBase
             try
             {
                 TDB.Conexion().Open();
-                sqlProcedureCMD.ExecuteNonQuery();
                 sqlAdapter.Fill(dataSet);
                 TDB.Conexion().Close();
             }
@@ -271,7 +270,7 @@ namespace SubastasWs.TClassBase
             ERROR = "";
             DataSet dataSet = new DataSet();
 
-            SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlSelectCMD.CommandText, TDB.Conexion());
+            SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlSelectCMD);
 
             try
             {
@@ -302,7 +301,7 @@ namespace SubastasWs.TClassBase
         {
 
             DataTable tabla = new DataTable();
-            SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlSelectCMD.CommandText, TDB.Conexion());
+            SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlSelectCMD);
 
             try
             {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using System.Data;
+using System.Security.Cryptography;
 
 namespace SubastasWs.TClassBase
 {
@@ -256,11 +257,14 @@ namespace SubastasWs.TClassBase
         public bool Validar(string strUsuario, string strPassword)
         {
             DataTable dtt;
-            SelectCMD = "select * from usuario where nickname='" + (strUsuario ?? "").Replace("'", "''") + "' and password='" + (strPassword ?? "").Replace("'", "''") + "'";
+            SelectCMD = "select * from usuario where nickname='" + (strUsuario ?? "").Replace("'", "''") + "'";
             dtt = DevuelveTabla();
-            if (dtt.Rows.Count > 0)
+            if (dtt.Rows.Count > 0 && ComprobarPassword(strPassword, dtt.Rows[0]["Password"].ToString()))
             {
-                return CargaDataRowEnObjeto(dtt.Rows[0]);
+                bool blnCargado = CargaDataRowEnObjeto(dtt.Rows[0]);
+                // La fila guarda el hash; el usuario validado lleva la clave con la que se valido.
+                this.Password = strPassword;
+                return blnCargado;
             }
             else
                 return false;
@@ -363,7 +367,7 @@ namespace SubastasWs.TClassBase
         {
             InsertCMD = "INSERT INTO usuario (nickname,password,nombre,direccion,poblacion,Pais,CodigoPostal,Provincia,Email,TelefonoMovil,TarjetaCredito,CaducidadTarjetaCredito,FechaIngreso) VALUES (@nickname,@password,@nombre,@direccion,@poblacion,@Pais,@CodigoPostal,@Provincia,@Email,@TelefonoMovil,@TarjetaCredito,@CaducidadTarjetaCredito,getdate())";
             this.sqlInsertCMD.Parameters.Add("@nickname", SqlDbType.VarChar, 100).Value = this.NickName;
-            this.sqlInsertCMD.Parameters.Add("@password", SqlDbType.VarChar, 100).Value = this.Password;
+            this.sqlInsertCMD.Parameters.Add("@password", SqlDbType.VarChar, 100).Value = CalcularHash(this.Password);
             this.sqlInsertCMD.Parameters.Add("@nombre", SqlDbType.VarChar, 200).Value = this.Nombre;
             this.sqlInsertCMD.Parameters.Add("@direccion", SqlDbType.VarChar, 200).Value = this.Direccion;
             this.sqlInsertCMD.Parameters.Add("@poblacion", SqlDbType.VarChar, 200).Value = this.Poblacion;
@@ -395,6 +399,22 @@ namespace SubastasWs.TClassBase
             this.sqlUpdateCMD.Parameters.Add("@idusuario", System.Data.SqlDbType.Int).Value = this.IDUsuario;
 
             return ActualizaCampos();
+        }
+
+        // La clave nunca se guarda en claro: sal y hash PBKDF2 (SHA-256), en Base64, separados por ':'.
+        const int intIteraciones = 10000;
+
+        private static string CalcularHash(string strPassword)
+        {
+            using (Rfc2898DeriveBytes objPbkdf2 = new Rfc2898DeriveBytes(strPassword ?? "", 16, intIteraciones, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(objPbkdf2.Salt) + ":" + Convert.ToBase64String(objPbkdf2.GetBytes(32));
+        }
+
+        private static bool ComprobarPassword(string strPassword, string strGuardada)
+        {
+            string[] rgstrPartes = strGuardada.Split(':');
+            using (Rfc2898DeriveBytes objPbkdf2 = new Rfc2898DeriveBytes(strPassword ?? "", Convert.FromBase64String(rgstrPartes[0]), intIteraciones, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(objPbkdf2.GetBytes(32)) == rgstrPartes[1];
         }
 
     }

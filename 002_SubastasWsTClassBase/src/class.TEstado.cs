@@ -56,7 +56,10 @@ namespace SubastasWs.TClassBase
 		
 		public bool CargaConCodigo(string strCodigo)
 		{
-			this.SelectCMD = "select * from estado";
+			int intCodigo;
+			Int32.TryParse(strCodigo, out intCodigo);
+			this.SelectCMD = "select * from estado where idestado=@idestado";
+			this.sqlSelectCMD.Parameters.Add("@idestado", SqlDbType.Int).Value = intCodigo;
 			
 			DataTable dtaTabla  = this.DevuelveTabla();
 											

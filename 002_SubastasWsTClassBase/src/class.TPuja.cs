@@ -106,6 +106,11 @@ namespace SubastasWs.TClassBase
 
 		public bool CargaConCodigo(string strCodigo)
 		{
+			int intCodigo;
+			Int32.TryParse(strCodigo, out intCodigo);
+			this.SelectCMD = "select * from puja where idpuja=@idpuja";
+			this.sqlSelectCMD.Parameters.Add("@idpuja", SqlDbType.Int).Value = intCodigo;
+
 			DataTable dtaTabla  = this.DevuelveTabla();
 											
 			if (dtaTabla.Rows.Count > 0)

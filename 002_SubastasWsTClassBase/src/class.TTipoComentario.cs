@@ -26,7 +26,10 @@ namespace SubastasWs.TClassBase
 
 		public bool CargaConCodigo(string strCodigo)
 		{
-			this.SelectCMD = "select * from tipocomentario";
+			int intCodigo;
+			Int32.TryParse(strCodigo, out intCodigo);
+			this.SelectCMD = "select * from tipocomentario where idtipocomentario=@idtipocomentario";
+			this.sqlSelectCMD.Parameters.Add("@idtipocomentario", SqlDbType.Int).Value = intCodigo;
 		
 			DataTable dtaTabla  = this.DevuelveTabla();
 											

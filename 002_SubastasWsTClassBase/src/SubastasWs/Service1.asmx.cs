@@ -35,7 +35,7 @@ namespace SubastasWs
                 SoapHeader = new SecuredWebServiceHeader();
                 SoapHeader.AuthenticatedToken = objUsuario.Token;
 
-                HttpRuntime.Cache.Add(objUsuario.Token, objUsuario.NickName, null, System.Web.Caching.Cache.NoAbsoluteExpiration,new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
+                HttpRuntime.Cache.Add(objUsuario.Token, objUsuario.IDUsuario, null, System.Web.Caching.Cache.NoAbsoluteExpiration,new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
 
                 return objUsuario;
             }
@@ -62,7 +62,7 @@ namespace SubastasWs
 
             objUsuario.Token = Guid.NewGuid().ToString();
 
-            HttpRuntime.Cache.Add(objUsuario.Token, SoapHeader.Username, null, System.Web.Caching.Cache.NoAbsoluteExpiration, new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
+            HttpRuntime.Cache.Add(objUsuario.Token, objUsuario.IDUsuario, null, System.Web.Caching.Cache.NoAbsoluteExpiration, new TimeSpan(0, 60, 0), System.Web.Caching.CacheItemPriority.NotRemovable, null);
 
             return objUsuario;
         }
@@ -101,6 +101,15 @@ namespace SubastasWs
                 return (HttpRuntime.Cache[SoapHeader.AuthenticatedToken] != null);
             else
                 return false;
+        }
+
+        // El token debe ser del usuario en cuyo nombre se hace la operacion.
+        private bool UsuarioValido(SecuredWebServiceHeader SoapHeader, int intIDUsuario)
+        {
+            if (!UsuarioValido(SoapHeader))
+                return false;
+
+            return HttpRuntime.Cache[SoapHeader.AuthenticatedToken] as int? == intIDUsuario;
         }
 
 
@@ -160,7 +169,7 @@ namespace SubastasWs
         public int CrearSubasta(TSubasta objSubasta)
         {
 
-            if (UsuarioValido(SoapHeader))
+            if (UsuarioValido(SoapHeader, objSubasta.IDVendedor))
                 return objSubasta.Insertar();
             else
                 return -1;
@@ -171,7 +180,7 @@ namespace SubastasWs
         [WebMethod]
         public int PujarSubasta(TPuja objPuja)
         {
-            if (UsuarioValido(SoapHeader))
+            if (UsuarioValido(SoapHeader, objPuja.IDComprador))
                 return objPuja.Insertar();
             else
                 return -1;
@@ -182,7 +191,7 @@ namespace SubastasWs
         [WebMethod]
         public int ComprarAhora(TSubasta objSubasta)
         {
-            if (UsuarioValido(SoapHeader))
+            if (UsuarioValido(SoapHeader, objSubasta.IDComprador))
                 return objSubasta.ComprarAhora();
             else
                 return -1;
@@ -205,7 +214,10 @@ namespace SubastasWs
         [WebMethod]
         public int CrearComentario(TComentario objComentario)
         {
-            if (UsuarioValido(SoapHeader))
+            TSubasta objSubasta = new TSubasta();
+
+            // Al vendedor lo valora el comprador de la subasta, y al comprador su vendedor.
+            if (objSubasta.CargaConCodigo(objComentario.IDSubasta) && UsuarioValido(SoapHeader, objComentario.IDComentarioComprador != 0 ? objSubasta.IDVendedor : objSubasta.IDComprador))
                 return objComentario.CrearComentario();
             else
                 return -1;
