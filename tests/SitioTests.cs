@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -142,6 +143,14 @@ namespace Subastas.Tests
             Assert.Equal("La fecha final debe ser superior a la actual.", c.Texto("Label1"));
             Subastar(c, "Barata", "20", "10");
             Assert.Equal("El precio Comprar Ahora debe ser mayor que el Inicial.", c.Texto("Label1"));
+
+            // Si la foto no se puede guardar (falta la carpeta PathImagenes), no hay subasta.
+            string strNombre = TDatos.Unico("Sin carpeta");
+            Directory.Move("/tmp/subastas/imagenes", "/tmp/subastas/imagenes.aparte");
+            try { Subastar(c, strNombre, "5", ""); }
+            finally { Directory.Move("/tmp/subastas/imagenes.aparte", "/tmp/subastas/imagenes"); }
+            Assert.StartsWith("ERROR: ", c.Texto("Label1"));
+            Assert.Equal("", Detalle(c, strNombre));
         }
 
         [Fact]
@@ -202,6 +211,34 @@ namespace Subastas.Tests
             Assert.Equal(strComprador + " (0%)", c.Texto("hblComprador"));
             c.Get(Regex.Match(c.Html, "href=\"(VerComentarios.aspx\\?IDUsuario=\\d+)\">" + strVendedor).Groups[1].Value);
             Assert.Equal(new[] { "1", "0", "0" }, new[] { c.Texto("lblComentariosPositivos"), c.Texto("lblComentariosNeutros"), c.Texto("lblComentariosNegativos") });
+        }
+
+        [Fact]
+        public void Sin_usuario_o_sin_subasta_en_la_sesion_cada_pagina_lleva_a_donde_se_puede_seguir()
+        {
+            TClienteWeb c = new TClienteWeb(Base);
+            c.Get("DetalleSubasta.aspx");
+            Assert.EndsWith("Subastas.aspx", c.Url.AbsolutePath);
+            Subastar(c, TDatos.Unico("Anonima"), "5", "");
+            Assert.EndsWith("ValidarUsuario.aspx", c.Url.AbsolutePath);
+            c.Get("Votar.aspx");
+            c.Pulsar("btnVotar", Campos("rbtnVotacion", "1"));
+            Assert.EndsWith("ValidarUsuario.aspx", c.Url.AbsolutePath);
+
+            string strNick;
+            c = Registrar(out strNick);
+            c.Get("Votar.aspx");
+            c.Pulsar("btnVotar", Campos("rbtnVotacion", "1"));
+            Assert.Equal("Error al crear el comentario.", c.Texto("Label1"));
+
+            // Abiertas sin pagina anterior (sin Referer), Atras y Cancelar vuelven a Subastas.
+            foreach (string[] rgPagina in new[] { new[] { "VerComentarios.aspx?IDUsuario=1", "btnAtras" }, new[] { "VerPujas.aspx?IDSubasta=1", "btnAtras" }, new[] { "Votar.aspx", "btnCancelar" } })
+            {
+                c = new TClienteWeb(Base);
+                c.Get(rgPagina[0]);
+                c.Pulsar(rgPagina[1]);
+                Assert.EndsWith("Subastas.aspx", c.Url.AbsolutePath);
+            }
         }
 
         [Fact]

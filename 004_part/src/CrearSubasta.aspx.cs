@@ -66,6 +66,13 @@ public partial class CrearSubasta : System.Web.UI.Page
     }
     protected void btnCrearSubasta_Click(object sender, EventArgs e)
     {
+        // Sin usuario validado (o con la sesion caducada) no se puede subastar.
+        if (usuario == null)
+        {
+            Response.Redirect("ValidarUsuario.aspx");
+            return;
+        }
+
         // Si tenemos un fichero en la ruta especificada, lo transformamos a un array.
         // Accedemos al WS y creamos la subasta con el array de bytes.
 
@@ -93,7 +100,7 @@ public partial class CrearSubasta : System.Web.UI.Page
                 catch (Exception ex)
                 {
                     Label1.Text = "ERROR: " + ex.Message.ToString();
-
+                    return;
                 }
 
                 // Añadimos los datos al TSubasta

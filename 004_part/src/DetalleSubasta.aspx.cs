@@ -37,6 +37,12 @@ public partial class DetalleSubasta :System.Web.UI.Page
 				objWCF = new Service1.Service1Client();
 
 			ObtenerSubastaActual();
+			// Sin subasta en la direccion ni en la sesion, a la lista de subastas.
+			if (objSubasta == null)
+			{
+				Response.Redirect("Subastas.aspx");
+				return;
+			}
 			CargarDatos();
 
 		}
@@ -176,7 +182,7 @@ public partial class DetalleSubasta :System.Web.UI.Page
 			return;
 		}
 
-		if (precioPuja < objSubasta.PrecioActual)
+		if (precioPuja <= objSubasta.PrecioActual)
 		{
 			Label1.Text = "El precio de la puja tiene que ser superior al precio actual.";
 			return;

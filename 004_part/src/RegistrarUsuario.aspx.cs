@@ -74,12 +74,9 @@ public partial class RegistrarUsuario : System.Web.UI.Page
 
     protected void btnRegistrar_Click1(object sender, EventArgs e)
     {
-        // Creamos el usuario.
-
-        if (usuario == null)
-        {
-            usuario = new Service1.TUsuario();
-        }
+        // Creamos el usuario; si el registro falla, sigue validado el anterior.
+        Service1.TUsuario objAnterior = usuario;
+        usuario = new Service1.TUsuario();
 
 
         usuario.NickName = txtUsuario.Text;
@@ -106,6 +103,7 @@ public partial class RegistrarUsuario : System.Web.UI.Page
         else
         {
             // Mensaje de usuario no registrado
+            usuario = objAnterior;
             Label1.Text = "El usuario no ha sido registrado.Revise los datos.";
         }
 

@@ -32,8 +32,9 @@ public partial class VerComentarios : System.Web.UI.Page
             // Cargamos los datos.
             CargarDatos();
 
-            // Guardamos el nombre de la página anterior.
-            strPaginaAnterior = Request.UrlReferrer.ToString();
+            // Guardamos el nombre de la página anterior, si la hay.
+            if (Request.UrlReferrer != null)
+                strPaginaAnterior = Request.UrlReferrer.ToString();
         }
         else
         {
@@ -72,7 +73,8 @@ public partial class VerComentarios : System.Web.UI.Page
     }
     protected void btnAtras_Click(object sender, EventArgs e)
     {
-        Response.Redirect(strPaginaAnterior);
+        // Sin pagina anterior, a la lista de subastas.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
     }
     private void ObtenerIDActual()
     {

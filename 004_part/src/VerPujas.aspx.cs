@@ -26,7 +26,8 @@ public partial class VerPujas : System.Web.UI.Page
                 objWCF = new Service1.Service1Client();
             }
 
-            strPaginaAnterior = Request.UrlReferrer.ToString();
+            if (Request.UrlReferrer != null)
+                strPaginaAnterior = Request.UrlReferrer.ToString();
         }
         else
         {
@@ -64,7 +65,8 @@ public partial class VerPujas : System.Web.UI.Page
     }
     protected void btnAtras_Click(object sender, EventArgs e)
     {
-        Response.Redirect(strPaginaAnterior);
+        // Sin pagina anterior, a la lista de subastas.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
     }
 
 }

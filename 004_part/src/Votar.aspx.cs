@@ -28,7 +28,8 @@ public partial class Votar : System.Web.UI.Page
                 objWCF = new Service1.Service1Client();
             }
 
-            strPaginaAnterior = Request.UrlReferrer.ToString();
+            if (Request.UrlReferrer != null)
+                strPaginaAnterior = Request.UrlReferrer.ToString();
         }
         else
         {
@@ -68,10 +69,22 @@ public partial class Votar : System.Web.UI.Page
     }
     protected void btnCancelar_Click(object sender, EventArgs e)
     {
-        Response.Redirect(strPaginaAnterior);
+        // Sin pagina anterior, a la lista de subastas.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
     }
     protected void btnVotar_Click(object sender, EventArgs e)
     {
+        if (usuario == null)
+        {
+            Response.Redirect("ValidarUsuario.aspx");
+            return;
+        }
+        if (objSubasta == null)
+        {
+            Label1.Text = "Error al crear el comentario.";
+            return;
+        }
+
         Service1.TComentario objComentario = new Service1.TComentario();
         objComentario.IDSubasta = objSubasta.IDSubasta;
 

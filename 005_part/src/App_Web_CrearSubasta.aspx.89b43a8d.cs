@@ -103,6 +103,12 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
 
     protected void btnCrearSubasta_Click(object sender, EventArgs e)
     {
+        // Only a logged-in member can put an item up; anyone else goes to the login page.
+        if (usuario == null)
+        {
+            Response.Redirect("ValidarUsuario.aspx");
+            return;
+        }
         System.Configuration.AppSettingsReader objAppSettings = new System.Configuration.AppSettingsReader(); 
         // The images folder comes from the PathImagenes app setting, and a backslash is appended
         // before the file name is added.
@@ -127,8 +133,9 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                 }
                 catch (Exception ex)
                 {
-                    // Handle Error.
+                    // Without the image the auction is not created.
                     Label1.Text = "ERROR: " + ex.Message.ToString();
+                    return;
                 }
            
                 //Bien fichero cargado, ahora invocar al webservice.

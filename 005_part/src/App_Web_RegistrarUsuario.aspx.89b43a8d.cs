@@ -121,15 +121,13 @@ public class RegistrarUsuario: System.Web.UI.Page, System.Web.SessionState.IRequ
         Response.Redirect("RegistrarUsuario.aspx");
     }
     /// <summary>
-    /// Reuses a user already in session when there is one, overwriting all of its fields with the
-    /// form values; otherwise it starts from an empty user.
+    /// Sends a new user with the form values; if the registration fails, the user already in
+    /// session stays logged in.
     /// </summary>
     protected void btnRegistrar_Click1(object sender, EventArgs e)
     {
-        if (usuario == null)
-        { 
-          usuario  = new localhost.TUsuario();
-        }
+        localhost.TUsuario objAnterior = usuario;
+        usuario  = new localhost.TUsuario();
         
         usuario.NickName = this.txtUsuario.Text;
         usuario.Password = this.txtPassword.Text;
@@ -158,6 +156,7 @@ public class RegistrarUsuario: System.Web.UI.Page, System.Web.SessionState.IRequ
         }
         else
         {
+            usuario = objAnterior;
             Label1.Text = "El usuario no ha sido registrado.Revise los datos.";
         }
     }

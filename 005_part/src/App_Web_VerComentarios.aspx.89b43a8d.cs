@@ -118,8 +118,8 @@ public class VerComentarios: System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void btnAtras_Click(object sender, EventArgs e)
     {
         // Uses the address restored from session in Page_Load, because page fields do not survive
-        // between requests.
-        Response.Redirect(strPaginaAnterior);
+        // between requests; with none, it goes to the auction list.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
 
     }
 

@@ -100,16 +100,28 @@ public class Votar: System.Web.UI.Page, System.Web.SessionState.IRequiresSession
 
     protected void btnCancelar_Click(object sender, EventArgs e)
     {
-        Response.Redirect(strPaginaAnterior);
+        // Sin pagina anterior, a la lista de subastas.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
     }
 
 
 
     /// <summary>
-    /// Needs both the auction and the user to have been restored from session by Page_Load.
+    /// Needs both the auction and the user to have been restored from session by Page_Load:
+    /// without a user it goes to the login page, without an auction it shows the error.
     /// </summary>
     protected void btnVotar_Click(object sender, EventArgs e)
     {
+        if (usuario == null)
+        {
+            Response.Redirect("ValidarUsuario.aspx");
+            return;
+        }
+        if (objSubasta == null)
+        {
+            Label1.Text = "Error al crear el comentario.";
+            return;
+        }
         //Recoger el id del radio seleccionado.
         localhost.TComentario objComentario = new localhost.TComentario();
         objComentario.IDSubasta = objSubasta.IDSubasta;

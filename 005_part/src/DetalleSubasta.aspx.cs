@@ -41,6 +41,12 @@ public partial class DetalleSubasta : System.Web.UI.Page
             }
 
             ObtenerSubastaActual();
+            // Sin subasta en la direccion ni en la sesion, a la lista de subastas.
+            if (objSubasta == null)
+            {
+                Response.Redirect("Subastas.aspx");
+                return;
+            }
             CargarDatos();
         }
         else
@@ -173,7 +179,7 @@ public partial class DetalleSubasta : System.Web.UI.Page
             Label1.Text = "El precio de la puja tiene que ser un número válido.";
             return;
         }
-        if (precio < objSubasta.PrecioActual)
+        if (precio <= objSubasta.PrecioActual)
         {
             Label1.Text = "El precio de la puja tiene que ser superior al precio actual.";
             return;

@@ -60,6 +60,7 @@ public partial class VerPujas : System.Web.UI.Page
     }
     protected void btnAtras_Click(object sender, EventArgs e)
     {
-        Response.Redirect(strPaginaAnterior);
+        // Sin pagina anterior, a la lista de subastas.
+        Response.Redirect(strPaginaAnterior ?? "Subastas.aspx");
     }
 }
