@@ -46,10 +46,11 @@ namespace Subastas.Tests
             return (int)Filas(objWS.BuscarSubastasPorNombre(strNombre))[0]["idsubasta"];
         }
 
-        // La clave de un usuario tal como queda en la base (por el sustituto de SQL Server).
+        // La clave de un usuario tal como queda en la base (por el sustituto de SQL Server). Sin
+        // Enlist: el cliente WCF de Mono puede dejar una transaccion ambiente en el hilo.
         public static string ClaveGuardada(string strNickName)
         {
-            using (SqlConnection objConexion = new SqlConnection("Data Source=127.0.0.1,14330;Initial Catalog=subastas;User ID=subastas;Password=subastas;Encrypt=false"))
+            using (SqlConnection objConexion = new SqlConnection("Data Source=127.0.0.1,14330;Initial Catalog=subastas;User ID=subastas;Password=subastas;Encrypt=false;Enlist=false"))
             using (SqlCommand objComando = new SqlCommand("select password from usuario where nickname=@nickname", objConexion))
             {
                 objComando.Parameters.Add("@nickname", SqlDbType.VarChar, 100).Value = strNickName;
