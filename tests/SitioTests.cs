@@ -146,9 +146,10 @@ namespace Subastas.Tests
 
             // Si la foto no se puede guardar (falta la carpeta PathImagenes), no hay subasta.
             string strNombre = TDatos.Unico("Sin carpeta");
-            Directory.Move("/tmp/subastas/imagenes", "/tmp/subastas/imagenes.aparte");
+            string strCarpeta = "/tmp/subastas/imagenes";
+            Directory.Move(strCarpeta, strCarpeta + ".aparte");
             try { Subastar(c, strNombre, "5", ""); }
-            finally { Directory.Move("/tmp/subastas/imagenes.aparte", "/tmp/subastas/imagenes"); }
+            finally { Directory.Move(strCarpeta + ".aparte", strCarpeta); }
             Assert.StartsWith("ERROR: ", c.Texto("Label1"));
             Assert.Equal("", Detalle(c, strNombre));
         }

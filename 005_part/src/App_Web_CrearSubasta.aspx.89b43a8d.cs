@@ -109,6 +109,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
             Response.Redirect("ValidarUsuario.aspx");
             return;
         }
+
         System.Configuration.AppSettingsReader objAppSettings = new System.Configuration.AppSettingsReader(); 
         // The images folder comes from the PathImagenes app setting, and a backslash is appended
         // before the file name is added.
