@@ -8,12 +8,12 @@ RAIZ="$(cd "$(dirname "$0")" && pwd)"
 RUN=/tmp/subastas          # datos, imagenes (PathImagenes de los Web.config) y registros
 PG_PUERTO=55432; TDS_PUERTO=14330; WCF_PUERTO=8090
 declare -A WEB=([backend]=8081 [sitioA]=8082 [sitioB]=8083)
-declare -A DIR=([backend]=002_SubastasWsTClassBase [sitioA]=005_part [sitioB]=004_part)
+declare -A DIR=([backend]=SubastasWs [sitioA]=SitioA [sitioB]=SitioB)
 export MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 
 compilar() {
-    for p in 002_SubastasWsTClassBase/SubastasWs.csproj 002_SubastasWsTClassBase/Host/SubastasHost.csproj \
-             005_part/SitioA.csproj 004_part/SitioB.csproj stubs/SqlServerTds/SqlServerTds.csproj; do
+    for p in SubastasWs/SubastasWs.csproj SubastasWs/Host/SubastasHost.csproj \
+             SitioA/SitioA.csproj SitioB/SitioB.csproj stubs/SqlServerTds/SqlServerTds.csproj; do
         dotnet build -nologo -v q "$RAIZ/$p"
     done
 }
@@ -44,7 +44,7 @@ arrancar() {
         -o "-c listen_addresses=127.0.0.1 -p $PG_PUERTO -k $RUN/pg" start >/dev/null
     "$PGBIN/psql" -q -h 127.0.0.1 -p $PG_PUERTO -U subastas -d postgres -c "CREATE DATABASE subastas"
     "$PGBIN/psql" -q -h 127.0.0.1 -p $PG_PUERTO -U subastas -d subastas -v ON_ERROR_STOP=1 \
-        -f "$RAIZ/002_SubastasWsTClassBase/db/subastas.sql"
+        -f "$RAIZ/SubastasWs/db/subastas.sql"
     # Sustituto de SQL Server (stubs/): TDS en 127.0.0.1 hacia PostgreSQL.
     TDS_PUERTO=$TDS_PUERTO PG_CONEXION="Host=127.0.0.1;Port=$PG_PUERTO;Username=subastas;Database=subastas" \
         nohup dotnet "$RAIZ/stubs/SqlServerTds/bin/SqlServerTds.dll" >"$RUN/tds.log" 2>&1 &
@@ -68,7 +68,7 @@ arrancar() {
     done
     nginx -c "$RUN/nginx.conf"
     # Cara WCF del back end (net.tcp) para el sitio B.
-    nohup mono "$RAIZ/002_SubastasWsTClassBase/Host/bin/SubastasHost.exe" >"$RUN/wcf.log" 2>&1 &
+    nohup mono "$RAIZ/SubastasWs/Host/bin/SubastasHost.exe" >"$RUN/wcf.log" 2>&1 &
     echo $! > "$RUN/wcf.pid"; esperar $WCF_PUERTO "El servidor WCF"
     for w in backend sitioA sitioB; do esperar $((${WEB[$w]} + 1000)) "$w"; done
     echo "Back end (ASMX): http://127.0.0.1:8081/Service1.asmx"

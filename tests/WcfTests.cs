@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Subastas.Tests
 {
-    // La cara WCF del back end (net.tcp) con el cliente Service1.Service1Client de 001.
+    // La cara WCF del back end (net.tcp) con el cliente Service1.Service1Client.
     public class WcfTests
     {
         private static Service1.Service1Client Cliente()

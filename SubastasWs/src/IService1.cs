@@ -7,7 +7,7 @@ using SubastasWs.TClassBase;
 namespace SubastasWs
 {
     //
-    // Lado servidor del contrato WCF que llama el cliente Service1.Service1Client (001).
+    // Lado servidor del contrato WCF que llama el cliente Service1.Service1Client.
     // La sesion WCF guarda el usuario validado, como la cabecera SOAP del servicio ASMX.
     //
     [ServiceContract(Namespace = "http://tempuri.org/", SessionMode = SessionMode.Required)]
