@@ -130,12 +130,12 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                 try
                 {
                     // Call to the SaveAs method to save the uploaded file to the specified directory. 
-                    FileUpload1.SaveAs(strRutaImagenes + Session.SessionID.ToString() + ".jpg");
+                    FileUpload1.SaveAs(strRutaImagenes + Session.SessionID + ".jpg");
                 }
                 catch (Exception ex)
                 {
                     // Without the image the auction is not created.
-                    Label1.Text = "ERROR: " + ex.Message.ToString();
+                    Label1.Text = "ERROR: " + ex.Message;
                     return;
                 }
            
@@ -157,7 +157,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                 int intCategoria;
                 // A non-numeric selected value leaves intCategoria at 0, so it is rejected the
                 // same way as an explicit 0 entry.
-                int.TryParse(this.cbxCategorias.SelectedValue.ToString(), out intCategoria);
+                int.TryParse(this.cbxCategorias.SelectedValue, out intCategoria);
 
                 if (intCategoria == 0)
                 {
@@ -222,7 +222,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                     }
                     // Moves the image saved under the session ID to its final name; the redirect
                     // that follows ends the request.
-                    File.Move(strRutaImagenes + Session.SessionID.ToString() + ".jpg",
+                    File.Move(strRutaImagenes + Session.SessionID + ".jpg",
                                              strRutaImagenes + strNuevoNombre + ".jpg");
                     //Redireccionar a la todas las subastas.
                     Response.Redirect("Subastas.aspx");

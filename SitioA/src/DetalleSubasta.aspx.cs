@@ -18,7 +18,7 @@ public partial class DetalleSubasta : System.Web.UI.Page
         {
             int idSubasta = 0;
             if (
-                System.Int32.TryParse(Request.QueryString["SubastaId"].ToString(), out idSubasta)
+                System.Int32.TryParse(Request.QueryString["SubastaId"], out idSubasta)
                 && idSubasta > 0)
             {
                 objSubasta = objWS.VerDetalleSubasta(idSubasta);

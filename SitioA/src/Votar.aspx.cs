@@ -127,7 +127,7 @@ public class Votar: System.Web.UI.Page, System.Web.SessionState.IRequiresSession
         objComentario.IDSubasta = objSubasta.IDSubasta;
         int idComentario;
         // A missing or non-numeric selection leaves the rating at 0.
-        int.TryParse(rbtnVotacion.SelectedValue.ToString(), out idComentario);
+        int.TryParse(rbtnVotacion.SelectedValue, out idComentario);
         //Asignación
         if (objSubasta.IDComprador == usuario.IDUsuario)
         {

@@ -95,11 +95,11 @@ public partial class CrearSubasta : System.Web.UI.Page
                 // Guarda el fichero con el ID de la session.
                 try
                 {
-                    FileUpload1.SaveAs(strRuta + Session.SessionID.ToString() + ".jpg");
+                    FileUpload1.SaveAs(strRuta + Session.SessionID + ".jpg");
                 }
                 catch (Exception ex)
                 {
-                    Label1.Text = "ERROR: " + ex.Message.ToString();
+                    Label1.Text = "ERROR: " + ex.Message;
                     return;
                 }
 
@@ -120,7 +120,7 @@ public partial class CrearSubasta : System.Web.UI.Page
                 objSubasta.Articulo.Descripcion = txtDescripcionArticulo.Text;
 
                 int nIDCategoría;
-                int.TryParse(cbxCategorias.SelectedValue.ToString(), out nIDCategoría);
+                int.TryParse(cbxCategorias.SelectedValue, out nIDCategoría);
 
                 if (nIDCategoría == 0)
                 {
@@ -184,7 +184,7 @@ public partial class CrearSubasta : System.Web.UI.Page
                     }
 
                     // Renombramos el fichero.
-                    System.IO.File.Move(strRuta + Session.SessionID.ToString() + ".jpg", strRuta + strNombreFichero + ".jpg"); 
+                    System.IO.File.Move(strRuta + Session.SessionID + ".jpg", strRuta + strNombreFichero + ".jpg"); 
 
                     // Si todo es correcto, vamos a la página de Subastas.
                     Response.Redirect("Subastas.aspx");

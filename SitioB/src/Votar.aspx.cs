@@ -89,7 +89,7 @@ public partial class Votar : System.Web.UI.Page
         objComentario.IDSubasta = objSubasta.IDSubasta;
 
         int nValor;
-        int.TryParse(rbtnVotacion.SelectedValue.ToString(),out nValor);
+        int.TryParse(rbtnVotacion.SelectedValue,out nValor);
 
         if (objSubasta.IDComprador == usuario.IDUsuario)
         {

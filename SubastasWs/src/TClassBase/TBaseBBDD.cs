@@ -325,8 +325,7 @@ namespace SubastasWs.TClassBase
             try
             {
                 sqlInsertCMD.Connection.Open();
-                int intResultado = sqlInsertCMD.ExecuteNonQuery();
-                return intResultado;
+                return sqlInsertCMD.ExecuteNonQuery();
             }
             catch (Exception e)
             {
@@ -370,8 +369,7 @@ namespace SubastasWs.TClassBase
             try
             {
                 sqlDeleteCMD.Connection.Open();
-                int intResultado = sqlDeleteCMD.ExecuteNonQuery();
-                return intResultado;
+                return sqlDeleteCMD.ExecuteNonQuery();
             }
             catch (Exception e)
             {
@@ -390,8 +388,7 @@ namespace SubastasWs.TClassBase
             try
             {
                 sqlUpdateCMD.Connection.Open();
-                int intResultado = sqlUpdateCMD.ExecuteNonQuery();
-                return intResultado;
+                return sqlUpdateCMD.ExecuteNonQuery();
             }
             catch (Exception e)
             {
