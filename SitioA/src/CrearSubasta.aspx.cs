@@ -4,7 +4,7 @@
  * request, so every postback sees the same objects. The create button first saves the uploaded
  * JPEG under the session ID. It then checks name, description, category, end date and prices, and
  * sends the auction to the service with the user's credentials. On success it renames the image
- * after the new auction number; rejected input gets a message in Label1.
+ * after the new article number; rejected input gets a message in Label1.
  */
 using System;
 using System.IO;
@@ -171,8 +171,8 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                 // The end date is read in Spanish culture, with the day before the month.
                 // Unparseable text leaves dtFinal at DateTime.MinValue, which the check below then
                 // rejects as not later than now.
-                System.Globalization.CultureInfo objC = new System.Globalization.CultureInfo("es-ES", false);
-                DateTime.TryParse(this.txtFechaFinal.Text, objC, System.Globalization.DateTimeStyles.None, out dtFinal);
+                System.Globalization.CultureInfo objCultura = new System.Globalization.CultureInfo("es-ES", false);
+                DateTime.TryParse(this.txtFechaFinal.Text, objCultura, System.Globalization.DateTimeStyles.None, out dtFinal);
                 objTSubasta.FechaFin = dtFinal;
                 if (objTSubasta.FechaFin <= DateTime.Now)
                 {
@@ -207,7 +207,7 @@ public class CrearSubasta: System.Web.UI.Page, System.Web.SessionState.IRequires
                 this.objWS.SecuredWebServiceHeaderValue.AuthenticatedToken = this.usuario.Token;
 
 
-                // The service returns the new auction number, or 0 or less when it refuses the
+                // The service returns the new article number, or 0 or less when it refuses the
                 // data.
                 int result = objWS.CrearSubasta(objTSubasta);
                 if (result > 0)

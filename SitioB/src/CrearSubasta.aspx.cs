@@ -163,21 +163,21 @@ public partial class CrearSubasta : System.Web.UI.Page
                     return;
                 }
 
-                int nIDSubasta;
+                int nIDArticulo;
 
-                // Llamamos al Web Service que lo ha de crear y obtenemos la ID de subasta.
-                nIDSubasta = objWCF.CrearSubasta(objSubasta);
+                // Llamamos al Web Service que lo ha de crear y obtenemos la ID del articulo, que da nombre a la foto.
+                nIDArticulo = objWCF.CrearSubasta(objSubasta);
 
                 // Renombramos el fichero añadiendole a la izquierda el número de la ID para que
                 // se asocie correctament la foto al articulo.
 
-                if (nIDSubasta > 0)
+                if (nIDArticulo > 0)
                 {
 
                     // Ponemos el ID con ceros a la izquierda
                     // de forma que en Windows se ordene correctamente por fecha.
 
-                    string strNombreFichero = nIDSubasta.ToString();
+                    string strNombreFichero = nIDArticulo.ToString();
                     while (strNombreFichero.Length < 5)
                     {
                         strNombreFichero = "0" + strNombreFichero;

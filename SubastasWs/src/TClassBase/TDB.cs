@@ -16,7 +16,7 @@ namespace SubastasWs.TClassBase
 
         static TDB()
         {
-            sqlConexion = CadenadeConexion();
+            sqlConexion = CrearConexion();
         }
 
         public string ERROR
@@ -31,7 +31,7 @@ namespace SubastasWs.TClassBase
             }
         }
 
-        public static SqlConnection CadenadeConexion()
+        public static SqlConnection CrearConexion()
         {
             return new SqlConnection(ConfigurationManager.ConnectionStrings["DBConnStr"].ConnectionString);
         }
@@ -39,7 +39,7 @@ namespace SubastasWs.TClassBase
         public static SqlConnection Conexion()
         {
             if (sqlConexion == null)
-                sqlConexion = CadenadeConexion();
+                sqlConexion = CrearConexion();
             return sqlConexion;
         }
 

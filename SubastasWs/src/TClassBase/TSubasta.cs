@@ -341,11 +341,11 @@ namespace SubastasWs.TClassBase
 
         public int Insertar()
         {
-            int intCoeArticulo;
+            int intIDArticuloNuevo;
             
-            intCoeArticulo = this.Articulo.Insertar();
+            intIDArticuloNuevo = this.Articulo.Insertar();
             
-            if(intCoeArticulo >0)
+            if(intIDArticuloNuevo >0)
             	
             {
             this.InsertCMD = 
@@ -355,7 +355,7 @@ namespace SubastasWs.TClassBase
             "(@idarticulo,@idvendedor,@idestado,@fechainicio,@fechafin,@precioactual,@precioinicial,@preciocompraahora,@numeropujas)";
 		  
 			this.sqlInsertCMD.Parameters.Add("@idarticulo",SqlDbType.Int).Value = 
-				intCoeArticulo;
+				intIDArticuloNuevo;
 			this.sqlInsertCMD.Parameters.Add("@idvendedor",SqlDbType.Int).Value = this.IDVendedor;
 			this.sqlInsertCMD.Parameters.Add("@idestado",SqlDbType.Int).Value = 2;
             this.sqlInsertCMD.Parameters.Add("@fechainicio", SqlDbType.DateTime).Value = DateTime.Now;
@@ -370,7 +370,7 @@ namespace SubastasWs.TClassBase
 			this.sqlInsertCMD.Parameters.Add("@preciocompraahora",SqlDbType.Money).Value = this.PrecioComprarAhora;			
 			this.sqlInsertCMD.Parameters.Add("@numeropujas",SqlDbType.Int).Value = 0;					           
 			if (this.InsertaCampos() > 0)
-				return intCoeArticulo;
+				return intIDArticuloNuevo;
 			else
 				return -1;  
             }
